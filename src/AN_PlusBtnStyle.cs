@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Values follow declaration order starting at zero.
+/// </summary>
+public enum AN_PlusBtnSize {
+	SIZE_SMALL,
+	SIZE_MEDIUM,
+	SIZE_TALL,
+	SIZE_STANDARD
+}
+
+public enum AN_PlusBtnAnnotation {
+	ANNOTATION_NONE,
+	ANNOTATION_BUBBLE,
+	ANNOTATION_INLINE
+}
