@@ -153,8 +153,8 @@ public class CameraRotationController : MonoBehaviour {
 	void Update(){
 
 
-		// Aim input is read only while the state is neither idle nor reloading.
-		if (GameManager._manager._state!=GunStateProp.idle && GameManager._manager._state!=GunStateProp.reloading) {
+		// Aim input is read only while the state is neither shooting nor reloading.
+		if (GameManager._manager._state!=GunStateProp.shooting && GameManager._manager._state!=GunStateProp.reloading) {
 
 
 			if (GameManager._manager.zoomMode && StaticVariables._sliderValue!=0) {
@@ -234,7 +234,7 @@ public class CameraRotationController : MonoBehaviour {
 		FinalRotWithLerp.z=0;
 		
 		
-		if (GameManager._manager._state!=GunStateProp.idle && GameManager._manager._state!=GunStateProp.reloading && !GameManager._manager.levelWin && !GameManager._manager.levelFail) {
+		if (GameManager._manager._state!=GunStateProp.shooting && GameManager._manager._state!=GunStateProp.reloading && !GameManager._manager.levelWin && !GameManager._manager.levelFail) {
 						// Pitch is the negated rotationY. Angles are applied only while aiming and
 						// before a win or fail.
 						Vector3 foowardRot =  new Vector3((-FinalRotWithLerp.y + extraXVal), (FinalRotWithLerp.x + extraYVal), 0);

@@ -4,6 +4,21 @@ using UnityEngine;
     {
     public static int mIndex;
 
+        /// <summary>
+        /// Hands every GUITexture under a new tap to CheckGUIClick, with its name and object.
+        /// </summary>
+        void Update()
+        {
+            if (!Input.GetMouseButtonDown(0))
+                return;
+
+            foreach (GUITexture button in FindObjectsOfType(typeof(GUITexture)))
+            {
+                if (button.enabled && button.HitTest(Input.mousePosition))
+                    CheckGUIClick(button.name, button.gameObject);
+            }
+        }
+
         public static void CheckGUIClick(string clickedGUI)
         {
             if (clickedGUI == null)

@@ -74,8 +74,8 @@ public class TestControlles : MonoBehaviour
 			 // A full-height drag turns 90 degrees, scaled by FOV the same way.
 			 float tempVal1 =yTemp +( secondPoint.y -firstPoint.y) * 90 / Screen.height *(_targetFieldOfView/60);
 
-			 // Both axes use the Y limits, each shifted by FOV/30. At FOV 60 that adds 2 degrees.
-			 rotationX = Mathf.Clamp(tempVal, _minYAngle+_targetFieldOfView/30, _maxYAngle+_targetFieldOfView/30);
+			 // Each axis uses its own limits, shifted by FOV/30. At FOV 60 that adds 2 degrees.
+			 rotationX = Mathf.Clamp(tempVal, _minXAngle+_targetFieldOfView/30, _maxXAngle+_targetFieldOfView/30);
 			 rotationY = Mathf.Clamp(tempVal1, _minYAngle+_targetFieldOfView/30, _maxYAngle+_targetFieldOfView/30);
 		}}
 		

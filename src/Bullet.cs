@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// A fired bullet. It flies to the point that was hit; on arrival it hands back to GameManager
+/// (BulletCameraOff first when the bullet camera follows it, then After) and is destroyed.
+/// </summary>
+public class Bullet : MonoBehaviour
+{
+	public Vector3 target;
+	public float bulletSpeed;
+	/// <summary>
+	/// Set by BulletCamera: the last 10 units are flown at a tenth of the speed.
+	/// </summary>
+	public bool slowAtend;
+
+	bool withoutBulletCamera;
+
+	public void Shoot(Vector3 point, float speed, bool withoutCamera)
+	{
+		target = point;
+		bulletSpeed = speed;
+		withoutBulletCamera = withoutCamera;
+		transform.LookAt(point);
+	}
+
+	void Update()
+	{
+		float step = bulletSpeed * Time.deltaTime;
+		if (slowAtend && Vector3.Distance(transform.position, target) < 10)
+		{
+			step /= 10;
+		}
+		transform.position = Vector3.MoveTowards(transform.position, target, step);
+
+		if (Vector3.Distance(transform.position, target) > 0.01f)
+			return;
+
+		if (!withoutBulletCamera)
+		{
+			GameManager._manager.BulletCameraOff();
+		}
+		GameManager._manager.After();
+		Destroy(gameObject);
+	}
+}

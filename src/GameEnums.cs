@@ -1,0 +1,7 @@
+/// <summary>
+/// PlayerPrefs keys.
+/// </summary>
+public class GameEnums
+{
+	public const string ShownGameHelp = "ShownGameHelp";
+}
