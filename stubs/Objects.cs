@@ -122,7 +122,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true, asset, kept;
+		internal bool asset, kept;
 		public string tag = "Untagged";
 
 		public GameObject(string name = "New Game Object")
@@ -133,6 +133,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; }
+		public bool activeSelf { get; internal set; } = true;
 		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool active { get => activeSelf; set => SetActive(value); }
