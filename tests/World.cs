@@ -38,7 +38,10 @@ public abstract class World : IDisposable
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		if (parent != null)
+		{
 			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
 		return go;
 	}
 
