@@ -29,7 +29,7 @@ public abstract class World : IDisposable
 			field.SetValue(null, value);
 	}
 
-	public virtual void Dispose()
+	public void Dispose()
 	{
 		Assert.Empty(Host.Exceptions);
 	}
