@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A fired bullet. It flies to the point that was hit; on arrival it hands back to GameManager
-/// (BulletCameraOff first when the bullet camera follows it, then After) and is destroyed.
+/// A fired bullet. It flies to the point that was hit; on arrival it hands back to GameManager once
+/// (After, then BulletCameraOff when the bullet camera follows it) and stays there for 3 seconds,
+/// so that the bullet camera's After and the next trigger pass still find it, before it is destroyed.
 /// </summary>
 public class Bullet : MonoBehaviour
 {
@@ -35,11 +36,12 @@ public class Bullet : MonoBehaviour
 		if (Vector3.Distance(transform.position, target) > 0.01f)
 			return;
 
+		GameManager._manager.After();
 		if (!withoutBulletCamera)
 		{
 			GameManager._manager.BulletCameraOff();
 		}
-		GameManager._manager.After();
-		Destroy(gameObject);
+		enabled = false;
+		Destroy(gameObject, 3);
 	}
 }

@@ -154,9 +154,24 @@ namespace UnityEngine
 
 	public class Renderer : Behaviour
 	{
-		Material instance;
+		// The renderer that owns the material; a clone shares its original's until its first read.
+		// A tuple, so that Instantiate's remapping leaves the owner as it was.
+		(Renderer owner, Material material) instance;
 
-		public Material material { get => instance ?? (instance = new Material()); set => instance = value; }
+		/// <summary>The renderer's own material: the first read copies the one it shares.</summary>
+		public Material material
+		{
+			get
+			{
+				if (!ReferenceEquals(instance.owner, this))
+				{
+					Material shared = instance.material;
+					instance = (this, shared == null ? new Material() : new Material { name = shared.name, mainTexture = shared.mainTexture, color = shared.color });
+				}
+				return instance.material;
+			}
+			set => instance = (this, value);
+		}
 	}
 
 	public class MeshRenderer : Renderer

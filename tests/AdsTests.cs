@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -101,7 +102,7 @@ public class AdsTests : World
 		{
 			GameObject icon = Obj(name, popup);
 			icon.transform.position = at;
-			icon.AddComponent<MeshRenderer>();
+			icon.AddComponent<MeshRenderer>().material.mainTexture = new Texture2D(1, 1) { name = name };
 			icon.AddComponent<BoxCollider>();
 			return icon;
 		}
@@ -120,15 +121,28 @@ public class AdsTests : World
 	[Fact]
 	public void PopupAd_ShowsTheIconsOfItsStateOpensTheirLinksAndHides()
 	{
-		Boot();
+		// The level-fail popup's left icon does not download; the others do.
+		using LocalServer site = new LocalServer(new Dictionary<string, string> { ["left.png"] = "png", ["right.png"] = "png" });
+		XmlDocument xml = new XmlDocument();
+		xml.LoadXml(LocalServer.BundledXml.Replace("http://127.0.0.1:8765/", site.Url));
+		xml.SelectSingleNode("gameconfigs/levelfailpopup/@lefticonlinkto").Value = site.Url + "missing.png";
+		using LocalServer xmlServer = new LocalServer(new Dictionary<string, string> { ["allcomman.xml"] = xml.OuterXml });
+		Boot(xmlServer.Url + "allcomman.xml", until: () => Host.LoadedScenes.Contains("Menu") && Ads.LevelCompletePopup?.RightIconTexture != null && Ads.LevelFailPopup.RightIconTexture != null);
 		PopupPrefab();
 
 		Ads.ShowPopupAd(GameState.GAME_PLAY);
 		Assert.Null(UnityEngine.Object.FindObjectOfType<OBMENOPopupAd>());
+		Ads.ShowPopupAd(GameState.LEVEL_COMPLETE);
+		OBMENOPopupAd completePopup = UnityEngine.Object.FindObjectOfType<OBMENOPopupAd>();
+		Assert.Equal(site.Url + "left.png", completePopup.LeftIcon.renderer.material.mainTexture.name);
+		UnityEngine.Object.Destroy(completePopup.gameObject);
+		Host.Frame();
 		Ads.ShowPopupAd(GameState.LEVEL_FAIL);
 		OBMENOPopupAd failPopup = UnityEngine.Object.FindObjectOfType<OBMENOPopupAd>();
 		Assert.True(failPopup.LeftIcon.activeSelf);
 		Assert.False(failPopup.RightIcon.activeSelf);
+		Assert.Equal("Left", failPopup.LeftIcon.renderer.material.mainTexture.name);
+		Assert.Equal("Left", ((GameObject)Resources.Load("Prefabs/PopupAd")).GetComponent<OBMENOPopupAd>().LeftIcon.renderer.material.mainTexture.name);
 		UnityEngine.Object.Destroy(failPopup.gameObject);
 		Host.Frame();
 

@@ -87,8 +87,9 @@ public class LevelTests : World
 		game._shellFall = Obj("ShellSound", root).AddComponent<AudioSource>();
 		game.Tex_Health = new[] { new Texture2D(1, 1) { name = "frame" }, new Texture2D(1, 1) { name = "bar" } };
 		game.scoreStyle = new GUIStyle();
-		GameObject bullet = Obj("Bullet");
+		GameObject bullet = Obj("Bullet", null, "Bullet");
 		bullet.AddComponent<Bullet>();
+		bullet.AddComponent<BoxCollider>().isTrigger = true;
 		game._bulletPrefabs = Enumerable.Repeat(Host.MakePrefab(bullet), 5).ToArray();
 		game._camerasForBulltes = Enumerable.Range(0, 2).Select(i => Obj("BulletCamera" + i, root)).Select(c =>
 		{
@@ -240,9 +241,11 @@ public class LevelTests : World
 	[Fact]
 	public void Shooting_AHeadShotFollowsTheBulletKillsAndRewards()
 	{
-		Level();
+		Level(bullets: 1);
 		Play();
 		Zoom();
+		foreach (BulletCamera camera in game._camerasForBulltes)
+			(camera._cameraEffect, camera.normalEffect) = (CameraFollowEffects.Effect6, true);
 		Shoot();
 		Assert.Equal(GunStateProp.shooting, game._state);
 		Assert.True(game._camerasForBulltes[0].gameObject.activeSelf);
@@ -252,12 +255,16 @@ public class LevelTests : World
 		Assert.All(target.GetComponentsInChildren<Rigidbody>(), r => Assert.False(r.isKinematic));
 		Assert.Equal(0, levels.targetedCount);
 
-		Host.Run(0.5f);
-		Assert.Null(UnityEngine.Object.FindObjectOfType<Bullet>());
-		Assert.False(game._camerasForBulltes[0].gameObject.activeSelf);
-		Assert.Equal(GunStateProp.idle, game._state);
-
+		// Effect6 plays the flight at 1/20 speed; the bullet lands, and the last round's reload starts.
 		Host.Run(6);
+		Assert.Equal(game._currentBullet.target, game._currentBullet.transform.position);
+		Assert.False(game._camerasForBulltes[0].gameObject.activeSelf);
+		Assert.Equal(GunStateProp.reloading, game._state);
+
+		// The camera's After, 2.5 scaled seconds after the shot, still finds the landed bullet.
+		Host.Run(45);
+		Assert.Equal(1, Time.timeScale);
+		Host.Run(4);
 		PointController coins = UnityEngine.Object.FindObjectOfType<PointController>();
 		Assert.InRange(coins.reward, 1, 10);
 		Assert.Contains("+" + coins.reward, Host.Drawn);
@@ -397,8 +404,13 @@ public class LevelTests : World
 	[Fact]
 	public void Props_CarsTurnAndStopForBulletsBobbingAndRandomLooks()
 	{
+		Level();
+		Play();
+		Zoom();
 		Carmove1 car = Box("Car", null, Vector3.zero, Vector3.one).AddComponent<Carmove1>();
 		(car.speed, car.distance) = (10, 5);
+		Carmove1 shotCar = Box("ShotCar", null, new Vector3(0, 2.35f, 20), new Vector3(4, 1, 1)).AddComponent<Carmove1>();
+		(shotCar.speed, shotCar.distance) = (10, 50);
 		GameObject bob = Obj("Bob");
 		bob.AddComponent<UpDown>();
 		GameObject look = Inactive("Look");
@@ -408,6 +420,9 @@ public class LevelTests : World
 		randomize._textures = new Texture[] { new Texture2D(1, 1) { name = "a" }, new Texture2D(1, 1) { name = "b" } };
 		randomize.nogun = true;
 		look.SetActive(true);
+		Shoot();
+		Host.Frame();
+		Assert.Equal(0, shotCar.speed);
 
 		Host.Run(0.6f);
 		Assert.True(car.transform.localEulerAngles.y > 179);
@@ -417,10 +432,7 @@ public class LevelTests : World
 		Assert.Contains(randomize._mat.material.mainTexture, randomize._textures);
 		Assert.True(look.GetComponent<Animator>().GetBool("NoGun"));
 
-		Box("Shot", null, car.transform.position, Vector3.one, "Bullet").GetComponent<BoxCollider>().isTrigger = true;
-		Host.Frame();
-		Assert.Equal(0, car.speed);
-		Host.Run(1.1f);
-		Assert.Null(GameObject.Find("Car"));
+		Host.Run(0.3f);
+		Assert.Null(GameObject.Find("ShotCar"));
 	}
 }
