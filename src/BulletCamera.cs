@@ -10,6 +10,7 @@ public class BulletCamera : MonoBehaviour{
 	public Transform target;
 	private float yVelocity = 0.0F;
 	private float xVelocity = 0.0F;
+	private float zVelocity = 0.0F;
 	public float yOffset;
 
 	private Vector3 _pos;
@@ -183,9 +184,9 @@ public class BulletCamera : MonoBehaviour{
 
 		if (_cameraEffect==CameraFollowEffects.Effect4)
 		{
-			float x= Mathf.SmoothDamp(transform.position.x,target.position.x,ref yVelocity,smooth/1000 );
+			float x= Mathf.SmoothDamp(transform.position.x,target.position.x,ref xVelocity,smooth/1000 );
 			float y= Mathf.SmoothDamp(transform.position.y,target.position.y,ref yVelocity,smooth/1000 );
-			float z= Mathf.SmoothDamp(transform.position.z,target.position.z,ref yVelocity,smooth/1000 );
+			float z= Mathf.SmoothDamp(transform.position.z,target.position.z,ref zVelocity,smooth/1000 );
 			// Offset example: with yOffset 2 the camera sits 4 left, 2 up and 2 back from the
 			// smoothed point.
 			transform.position=new Vector3(x-yOffset*2,y+yOffset,z-yOffset);

@@ -18,12 +18,13 @@ public class Carmove1 : MonoBehaviour {
 	void Update () 
 	{
 		// Moves along local x, so after a 180 degree turn the car drives back the other way.
+		float lastDistance = Vector3.Distance(transform.position,startPosition);
 		gameObject.transform.Translate (speed*Time.deltaTime, 0, 0);
-		if(Vector3.Distance(transform.position,startPosition)>=distance)
+		if(Vector3.Distance(transform.position,startPosition)>=distance && Vector3.Distance(transform.position,startPosition)>lastDistance)
 		{
 			
-			// Turns around once the car is at least distance away from its start point, then sets
-			// world z to 0.
+			// Turns around once the car is at least distance away from its start point and still
+			// moving away from it, then sets world z to 0.
 			gameObject.transform.Rotate(new Vector3(0,180,0));
 
 			transform.position=new Vector3(transform.position.x,transform.position.y,0);

@@ -621,9 +621,10 @@ public class GameManager : MonoBehaviour {
 	
 	public void SetBulletCamera()
 	{
-		// The camera choice reads _levelNumber for every theme. Levels up to 8 use camera 0, later
-		// ones camera 1.
-		if(StaticVariables._levelNumber <= 8)
+		// The camera choice reads the current theme's level number. Levels up to 8 use camera 0,
+		// later ones camera 1.
+		int level = StaticVariables.ThemeName == "Theme1" ? StaticVariables._levelNumber : StaticVariables.ThemeName == "Theme2" ? StaticVariables._levelNumber1 : StaticVariables._levelNumber2;
+		if(level <= 8)
 		{
 			selectedCam = 0;
 		}
@@ -683,10 +684,12 @@ public class GameManager : MonoBehaviour {
 	
 	public void After()
 	{
-		// Runs only once per shot: later calls find the state already idle and do nothing.
+		// Runs only once per shot: later calls find the state already idle and do nothing. A
+		// reload in progress keeps its state; AfterReload sets it back to idle.
 		if(_state != GunStateProp.idle)
 		{
-			_state = GunStateProp.idle;
+			if(_state == GunStateProp.shooting)
+				_state = GunStateProp.idle;
 			
 			if (_camerasForBulltes[selectedCam].gameObject.activeInHierarchy)
             {
@@ -855,7 +858,8 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     void CheckRate()
     {
-		// Any theme other than Theme1 checks _levelNumber1 here.
+		// Theme2 checks _levelNumber1 here, Theme3 _levelNumber2.
+		int level = StaticVariables.ThemeName == "Theme2" ? StaticVariables._levelNumber1 : StaticVariables._levelNumber2;
 		if(StaticVariables.ThemeName == "Theme1")
         {
 			if(StaticVariables._levelNumber == 2)
@@ -869,13 +873,13 @@ public class GameManager : MonoBehaviour {
 		}
 		else
 		{
-			if(StaticVariables._levelNumber1 == 2)
+			if(level == 2)
 			    new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic("SHOWRATING");  	    // SHOW RATING 
 			
-			if(StaticVariables._levelNumber1 == 5)
+			if(level == 5)
 			  	new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic("SHOWRATING"); 		   // SHOW RATING
 			
-			if(StaticVariables._levelNumber1 == 7)
+			if(level == 7)
 			    new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic("SHOWRATING"); 		   // SHOW RATING 
 		}
 	}

@@ -22,8 +22,10 @@ public class HealthController : MonoBehaviour {
 	{
 		ScaleController.setGUIScale();
 		
-		// The rects are in the scaled GUI space set by ScaleController.
+		// The rects are in the scaled GUI space set by ScaleController. The group starts at the
+		// frame's corner and clips the bar to the player's health, as GameManager's bar does.
 		GUI.DrawTexture(new Rect(110,10,370,46),Tex_Health[0]);
+		GUI.BeginGroup(new Rect(110,10,318 * StaticVariables._playerHealth,29));
 		GUI.DrawTexture(new Rect(0,0,318,29),Tex_Health[1]);
 		
 

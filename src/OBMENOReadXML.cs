@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml;
 using System;
+using System.Globalization;
 using System.IO;
 
 /// <summary>
@@ -71,13 +72,8 @@ public class OBMENOReadXML : OBMENOMoreGames
 		{
 			WWW www= new WWW(AdIDs.XML_Url);
             yield return www;
-            if (www.error == null)
+            if (www.error == null && LoadServerXml(www.text))
             {
-                xmlDoc = new XmlDocument();
-                // A null resolver stops the downloaded document from fetching external DTDs or
-                // entities while parsing.
-                xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(www.text);
                 OBMENOAdsManager.xmlLoadedFromServer = true;
             }
             else
@@ -85,11 +81,8 @@ public class OBMENOReadXML : OBMENOMoreGames
                 Analytics.gua.sendEventHit("obmeno", "S3XML");
                 www = new WWW(AdIDs.Backup_XML_Url);
                 yield return www;
-                if (www.error == null)
+                if (www.error == null && LoadServerXml(www.text))
                 {
-                    xmlDoc = new XmlDocument();
-                    xmlDoc.XmlResolver = null;
-                    xmlDoc.LoadXml(www.text);
                     OBMENOAdsManager.xmlLoadedFromServer = true;
                 }
                 else
@@ -112,6 +105,26 @@ public class OBMENOReadXML : OBMENOMoreGames
 	}
 
 	/// <summary>
+	/// Parses a downloaded body into xmlDoc; false when it is not XML, so the next source is tried.
+	/// </summary>
+	bool LoadServerXml(string text)
+	{
+		xmlDoc = new XmlDocument();
+		// A null resolver stops the downloaded document from fetching external DTDs or entities
+		// while parsing.
+		xmlDoc.XmlResolver = null;
+		try
+		{
+			xmlDoc.LoadXml(text);
+			return true;
+		}
+		catch(XmlException)
+		{
+			return false;
+		}
+	}
+
+	/// <summary>
 	/// Expects gameconfigs/g&lt;Xml_ID&gt; with st, popupst, popupstLeft, popupstRight, lcDelay and
 	/// lfDelay, plus publisher, MoreGames, mg1 or mg2 and the three popup elements; any missing one
 	/// throws here.
@@ -126,8 +139,8 @@ public class OBMENOReadXML : OBMENOMoreGames
 		PublisherName=xmlDoc.SelectNodes("gameconfigs/publisher")[0].Attributes.GetNamedItem("name").Value;
 		MoreGamesPackageName = xmlDoc.SelectNodes("gameconfigs/MoreGames")[0].Attributes.GetNamedItem("url").Value;
 		NeedMoreGames = bool.Parse(xmlDoc.SelectNodes("gameconfigs/MoreGames")[0].Attributes.GetNamedItem("need").Value);
-		levelCompAddDelay=float.Parse(xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("lcDelay").Value);
-		levelFailAddDelay=float.Parse(xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("lfDelay").Value);
+		levelCompAddDelay=float.Parse(xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("lcDelay").Value, CultureInfo.InvariantCulture);
+		levelFailAddDelay=float.Parse(xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("lfDelay").Value, CultureInfo.InvariantCulture);
         // Promo is optional; without it PromoCode keeps its field initializer.
         if (xmlDoc.SelectNodes("gameconfigs/Promo").Count > 0)
         {
@@ -520,7 +533,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		keyNodeList = profileData.SelectNodes("//adsetup/LevelLoadTime");
 		foreach( XmlNode keyNode in keyNodeList)
 		{
-			keyNode.InnerText = AdIDs.NextLevelLoadTime.ToString();
+			keyNode.InnerText = AdIDs.NextLevelLoadTime.ToString(CultureInfo.InvariantCulture);
 		}		
 		keyNodeList = profileData.SelectNodes("//adsetup/AdDelayTime");
 		foreach( XmlNode keyNode in keyNodeList)
@@ -617,7 +630,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		AdIDs.NextLevel = profileData.SelectNodes("adsetup/NextLevel")[0].InnerText;
 		
 		
-		AdIDs.NextLevelLoadTime = float.Parse(profileData.SelectNodes("adsetup/LevelLoadTime")[0].InnerText);
+		AdIDs.NextLevelLoadTime = float.Parse(profileData.SelectNodes("adsetup/LevelLoadTime")[0].InnerText, CultureInfo.InvariantCulture);
 
 
 		AdIDs.ClientID = profileData.SelectNodes("adsetup/ClientID")[0].InnerText;

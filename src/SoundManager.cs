@@ -4,7 +4,7 @@ using System;
 public class SoundManager : MonoBehaviour 
 {
 	/// <summary>
-	/// Only the first enabled instance registers itself. Any disable clears it.
+	/// Only the first enabled instance registers itself. Disabling that instance clears it.
 	/// </summary>
 	public static SoundManager _soundManager;
 
@@ -23,7 +23,7 @@ public class SoundManager : MonoBehaviour
 
 	void OnDisable()
 	{
-		if(_soundManager != null)
+		if(_soundManager == this)
 		{
 			_soundManager = null;
 		}

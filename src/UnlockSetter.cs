@@ -26,7 +26,8 @@ public class UnlockSetter : MonoBehaviour
 	{
 		// The full unlock also sets the stored score to 200000. LockALLGuns leaves the score as it
 		// is.
-		PlayerPrefs.SetInt("ScoreVal",200000);
+		StaticVariables._scoreVal = 200000;
+		PlayerPrefs.SetInt("ScoreVal",StaticVariables._scoreVal);
 
 		// Underscore-separated flags, one per gun, where 1 means unlocked.
 		StaticVariables._unlockedGuns= "1_1_1_1_1_1";
@@ -52,7 +53,7 @@ public class UnlockSetter : MonoBehaviour
 		if(StaticVariables._unlockedGuns==null || StaticVariables._unlockedGuns==string.Empty)
 		{
 			// Only the first gun starts unlocked.
-			StaticVariables._unlockedGuns= "1_0_0_0_0_0_0";
+			StaticVariables._unlockedGuns= "1_0_0_0_0_0";
 			PlayerPrefs.SetString("UnlockedGuns",StaticVariables._unlockedGuns);
 		}
 		

@@ -226,8 +226,17 @@ namespace UnityEngine
 
 		public static void DrawTexture(Rect position, Texture image) => Host.Drawn.Add("[" + image?.name + "]");
 		public static void Label(Rect position, string text, GUIStyle style) => Host.Drawn.Add(text);
-		public static void BeginGroup(Rect position) { }
-		public static void EndGroup() { }
+		internal static int groups;
+
+		public static void BeginGroup(Rect position) => groups++;
+
+		/// <summary>As in Unity, ending a group that was not begun is an error.</summary>
+		public static void EndGroup()
+		{
+			if (groups == 0)
+				throw new InvalidOperationException("GUI Error: You are popping more GUIClips than you are pushing. Make sure they are balanced.");
+			groups--;
+		}
 	}
 
 	public class Animator : Behaviour

@@ -199,6 +199,7 @@ namespace UnityEngine
 					Resume(routine);
 			}
 			Host.Drawn.Clear();
+			GUI.groups = 0;
 			Broadcast("OnGUI");
 			foreach (var item in doomed.Where(d => d.time <= Time.time).ToList())
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -29,21 +30,35 @@ public class AdsTests : World
 	}
 
 	[Theory]
-	[InlineData(true, true, "SERVER")]
-	[InlineData(false, true, "BACKUP")]
-	[InlineData(false, false, "PROMO2015")]
-	public void Boot_TakesTheXmlFromTheServerThenTheBackupThenTheBundledCopy(bool serverUp, bool backupUp, string promo)
+	[InlineData("xml", "xml", "SERVER")]
+	[InlineData("down", "xml", "BACKUP")]
+	[InlineData("down", "down", "PROMO2015")]
+	[InlineData("html", "html", "PROMO2015")]
+	public void Boot_TakesTheXmlFromTheServerThenTheBackupThenTheBundledCopy(string serverAnswers, string backupAnswers, string promo)
 	{
-		using LocalServer server = new LocalServer(new Dictionary<string, string> { ["allcomman.xml"] = LocalServer.BundledXml.Replace("PROMO2015", "SERVER") });
-		using LocalServer backup = new LocalServer(new Dictionary<string, string> { ["allcomman.xml"] = LocalServer.BundledXml.Replace("PROMO2015", "BACKUP") });
+		static string Body(string answers, string promo) => answers == "html" ? "<html><body>Service unavailable" : LocalServer.BundledXml.Replace("PROMO2015", promo).Replace("lcDelay=\"1\"", "lcDelay=\"0.5\"");
+		using LocalServer server = new LocalServer(new Dictionary<string, string> { ["allcomman.xml"] = Body(serverAnswers, "SERVER") });
+		using LocalServer backup = new LocalServer(new Dictionary<string, string> { ["allcomman.xml"] = Body(backupAnswers, "BACKUP") });
 
-		Boot(serverUp ? server.Url + "allcomman.xml" : LocalServer.Refused, backupUp ? backup.Url + "allcomman.xml" : LocalServer.Refused);
+		// A phone set to German, where the decimal separator is a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Boot(serverAnswers == "down" ? LocalServer.Refused : server.Url + "allcomman.xml", backupAnswers == "down" ? LocalServer.Refused : backup.Url + "allcomman.xml");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 
+		bool fromServer = promo != "PROMO2015";
 		Assert.Equal(promo, Ads.PromoCode);
-		Assert.Equal(serverUp || backupUp, OBMENOAdsManager.xmlLoadedFromServer);
+		Assert.Equal(fromServer, OBMENOAdsManager.xmlLoadedFromServer);
+		Assert.Equal((fromServer ? 0.5f : 1f, 0.5f), (OBMENOReadXML.levelCompAddDelay, AdIDs.NextLevelLoadTime));
 		// The G+ button shows on the menu only after a server XML.
 		Ads.ShowAd(GameState.MENU);
-		Assert.Equal(serverUp || backupUp, PlusButton.isShown);
+		Assert.Equal(fromServer, PlusButton.isShown);
 		Ads.ShowAd(GameState.GAME_PLAY);
 		Assert.False(PlusButton.isShown);
 	}

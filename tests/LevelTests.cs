@@ -289,7 +289,10 @@ public class LevelTests : World
 		Assert.StartsWith("Rel", game._reload.text);
 		Assert.Equal(game.sliderMinHeight, StaticVariables._sliderValue);
 
-		Host.Run(2);
+		// The miss's After, 1 s after the shot, leaves the reload running.
+		Host.Run(0.5f);
+		Assert.Equal(GunStateProp.reloading, game._state);
+		Host.Run(1.5f);
 		Assert.Equal(GunStateProp.idle, game._state);
 		Assert.Equal(("", 600f), (game._reload.text, StaticVariables._sliderValue));
 		// The magazine is full again: two more shots empty it.
@@ -411,6 +414,9 @@ public class LevelTests : World
 		(car.speed, car.distance) = (10, 5);
 		Carmove1 shotCar = Box("ShotCar", null, new Vector3(0, 2.35f, 20), new Vector3(4, 1, 1)).AddComponent<Carmove1>();
 		(shotCar.speed, shotCar.distance) = (10, 50);
+		// A car that starts off z = 0 turns once at its distance and drives back.
+		Carmove1 offsetCar = Box("OffsetCar", null, new Vector3(0, 0, 3), Vector3.one).AddComponent<Carmove1>();
+		(offsetCar.speed, offsetCar.distance) = (10, 5);
 		GameObject bob = Obj("Bob");
 		bob.AddComponent<UpDown>();
 		GameObject look = Inactive("Look");
@@ -428,6 +434,7 @@ public class LevelTests : World
 		Assert.True(car.transform.localEulerAngles.y > 179);
 		Host.Run(0.2f);
 		Assert.True(car.transform.position.x < 5);
+		Assert.InRange(offsetCar.transform.position.x, 0, 3);
 		Assert.NotEqual(0, bob.transform.position.y);
 		Assert.Contains(randomize._mat.material.mainTexture, randomize._textures);
 		Assert.True(look.GetComponent<Animator>().GetBool("NoGun"));

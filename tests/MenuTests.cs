@@ -128,7 +128,7 @@ public class MenuTests : World
 		Tap("STORE");
 		foreach (string button in new[] { "BUY 1", "REMOVE_ADS", "UNLOCK_ALL_GUNS", "UNLOCK_ALL_LEVELS" })
 			Tap(button);
-		Assert.Equal((0, "false", "1_0_0_0_0_0_0", 1), (PlayerPrefs.GetInt("ScoreVal"), PlayerPrefs.GetString("NoAds", "false"), StaticVariables._unlockedGuns, StaticVariables._unlockedLevels));
+		Assert.Equal((0, "false", "1_0_0_0_0_0", 1), (PlayerPrefs.GetInt("ScoreVal"), PlayerPrefs.GetString("NoAds", "false"), StaticVariables._unlockedGuns, StaticVariables._unlockedLevels));
 
 		foreach (string button in new[] { "BUY 1", "BUY 2", "REMOVE_ADS", "UNLOCK_ALL_GUNS", "UNLOCK_ALL_LEVELS" })
 		{
@@ -147,7 +147,7 @@ public class MenuTests : World
 	{
 		UnlockSetter setter = Obj("Unlock").AddComponent<UnlockSetter>();
 		Host.Frame();
-		Assert.Equal("1_0_0_0_0_0_0", PlayerPrefs.GetString("UnlockedGuns"));
+		Assert.Equal("1_0_0_0_0_0", PlayerPrefs.GetString("UnlockedGuns"));
 		Assert.Equal((1, 1, 1), (PlayerPrefs.GetInt("UnlockedLevels"), PlayerPrefs.GetInt("UnlockedLevels1"), PlayerPrefs.GetInt("UnlockedLevels2")));
 
 		setter.UNLockALLGuns();
