@@ -20,7 +20,8 @@ public class Carmove1 : MonoBehaviour {
 		// Moves along local x, so after a 180 degree turn the car drives back the other way.
 		float lastDistance = Vector3.Distance(transform.position,startPosition);
 		gameObject.transform.Translate (speed*Time.deltaTime, 0, 0);
-		if(Vector3.Distance(transform.position,startPosition)>=distance && Vector3.Distance(transform.position,startPosition)>lastDistance)
+		float newDistance = Vector3.Distance(transform.position,startPosition);
+		if(newDistance>=distance && newDistance>lastDistance)
 		{
 			
 			// Turns around once the car is at least distance away from its start point and still

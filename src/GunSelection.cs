@@ -27,7 +27,7 @@ public class GunSelection : MonoBehaviour
 
 	void OnDisable()
 	{
-		if(_gunSelection != null)
+		if(_gunSelection == this)
 		{
 			_gunSelection = null;
 		}

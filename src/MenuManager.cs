@@ -30,7 +30,7 @@ public class MenuManager : MonoBehaviour
 
 	void OnDisable()
 	{
-		if(_menuManager != null)
+		if(_menuManager == this)
 		{
 			_menuManager = null;
 		}
