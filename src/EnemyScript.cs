@@ -58,7 +58,7 @@ public class EnemyScript :MonoBehaviour
         
         // The parent is reset to identity rotation after the character is parented, so Translate
         // moves along world-aligned axes.
-        transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        transform.rotation = Quaternion.identity;
         Rigidbody[] rigidBodyArray = gameObject.GetComponentsInChildren<Rigidbody>();
         foreach (Rigidbody rigidBody in rigidBodyArray)
         {

@@ -678,7 +678,7 @@ public class GameManager : MonoBehaviour {
 		
 		_player.transform.localPosition = Vector3.zero;
 		
-		_player.transform.localRotation = Quaternion.Euler(Vector3.zero);
+		_player.transform.localRotation = Quaternion.identity;
 		
 	}
 	

@@ -9,7 +9,6 @@ public class UpDown : MonoBehaviour
 	
 	private float maxUpAndDown = 0.02f;
 	private float speed = 200;
-	private float toDegrees = 0.017453292f;
 	
 	
 	void Update () 
@@ -24,8 +23,7 @@ public class UpDown : MonoBehaviour
 		}
 		
 		
-		// toDegrees is pi/180 and turns the angle into radians for Sin.
-		y = maxUpAndDown * Mathf.Sin(angle*toDegrees);
+		y = maxUpAndDown * Mathf.Sin(angle*Mathf.Deg2Rad);
 		// The offset adds to the current position every frame, so height changes at a sine rate.
 		transform.position = new Vector3(transform.position.x, transform.position.y+y,transform.position.z);
 	}
