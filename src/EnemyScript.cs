@@ -67,25 +67,25 @@ public class EnemyScript :MonoBehaviour
         }
         _startPoint = transform.position;
         // Expects the character model to be child 0 and to carry the Animator.
-        _Self = transform.GetChild(0).GetComponent<Animator>();
+        _animator = transform.GetChild(0).GetComponent<Animator>();
         if (walk)
         {
             // Requires _endPoint to be assigned whenever walk or run is set.
             startDis = Vector3.Distance(transform.position, _endPoint.position);
-            _Self.SetBool("Walk", true);
+            _animator.SetBool("Walk", true);
         }
         if (run)
         {
             startDis = Vector3.Distance(transform.position, _endPoint.position);
-            _Self.SetBool("Run", true);
+            _animator.SetBool("Run", true);
         }
         if (kickDoor)
         {
-            _Self.SetTrigger("KickDoor");
+            _animator.SetTrigger("KickDoor");
         }
         if (sit)
         {
-            _Self.SetBool("Sit", true);
+            _animator.SetBool("Sit", true);
         }
         if (shoot)
         {
@@ -97,7 +97,7 @@ public class EnemyScript :MonoBehaviour
     {
         shootPlayer();
     }
-    Animator _Self;
+    Animator _animator;
     bool dead;
     void Update()
     {
@@ -109,7 +109,7 @@ public class EnemyScript :MonoBehaviour
             {
                 rigidBody.isKinematic = false;
             }
-            _Self.enabled = false;
+            _animator.enabled = false;
         }
         if (walk || run)
         {
@@ -165,7 +165,7 @@ public class EnemyScript :MonoBehaviour
     {
         Debug.Log("Called Idlenumber");
             int n = UnityEngine.Random.Range(0, 10);
-        _Self.SetInteger("IdleNumber",n);
+        _animator.SetInteger("IdleNumber",n);
     }
     public void StopWalk()
     {
@@ -177,7 +177,7 @@ public class EnemyScript :MonoBehaviour
         // Running or sitting enemies ignore the alert.
         if (run || sit)
             return;
-        _Self.SetTrigger("Alert");
+        _animator.SetTrigger("Alert");
         
         if (walk)
         {
@@ -214,9 +214,9 @@ public class EnemyScript :MonoBehaviour
         Vector3 pos = GameManager._manager._cameraController.transform.position;
         pos.y = transform.position.y;
         transform.GetChild(0).LookAt(pos);
-        _Self.SetBool("Walk", false);
-        _Self.SetBool("Idle", false);
-        _Self.SetBool("Shoot", true);
+        _animator.SetBool("Walk", false);
+        _animator.SetBool("Idle", false);
+        _animator.SetBool("Shoot", true);
         walk = false;
 
     }
@@ -235,9 +235,9 @@ public class EnemyScript :MonoBehaviour
         Vector3 pos = GameManager._manager._cameraController.transform.position;
         pos.y = transform.position.y;
         transform.GetChild(0).LookAt(pos);
-        _Self.SetBool("Walk", false);
-        _Self.SetBool("Idle", false);
-        _Self.SetBool("Shoot", true);
+        _animator.SetBool("Walk", false);
+        _animator.SetBool("Idle", false);
+        _animator.SetBool("Shoot", true);
         walk = false;
     }
     public void OnBulletHit(Transform _pos,Rigidbody _hitRigidBody)
@@ -253,7 +253,7 @@ public class EnemyScript :MonoBehaviour
         {
             rigidBody.isKinematic = false;
         }
-        _Self.enabled = false;
+        _animator.enabled = false;
         // The hit bone is pushed opposite the bullet transform's forward at 50 units per second,
         // so the ragdoll falls away from the shot.
         _hitRigidBody.velocity = _pos.forward * -50;

@@ -255,12 +255,12 @@ public class GameManager : MonoBehaviour {
 		GUI.DrawTexture(new Rect(0,0, 269, 13), Tex_Health[1]);
     	GUI.EndGroup();
 		
-		int temp = (int)(StaticVariables._playerHealth * 100.0f);
+		int healthPercent = (int)(StaticVariables._playerHealth * 100.0f);
 		
 		// The number is hidden once health truncates to 0 or below.
-		if(temp > 0)
+		if(healthPercent > 0)
 		{
-			GUI.Label(new Rect(240f, 18f, 100f, 20f), temp + " / 100",scoreStyle);
+			GUI.Label(new Rect(240f, 18f, 100f, 20f), healthPercent + " / 100",scoreStyle);
 		}
 	}
 
@@ -313,9 +313,9 @@ public class GameManager : MonoBehaviour {
 
         // Maps the slider linearly onto 0..sliderMaxValue. With min 150, max 600 and
         // sliderMaxValue 10, a value of 375 shows "5 X".
-        float tempScoreValue = ((StaticVariables._sliderValue - sliderMinHeight) / (sliderMaxHeight - sliderMinHeight)) * sliderMaxValue;
+        float scopeValue = ((StaticVariables._sliderValue - sliderMinHeight) / (sliderMaxHeight - sliderMinHeight)) * sliderMaxValue;
 
-		_scopeText = (System.Math.Round(tempScoreValue, 2)).ToString() + " X";
+		_scopeText = (System.Math.Round(scopeValue, 2)).ToString() + " X";
 		
 		if(Input.GetKeyDown(KeyCode.A))
 		{

@@ -10,7 +10,7 @@ public class LoadingHandler : MonoBehaviour {
 	public static string levelname;
 	int proStatus;
 	public float x,y;
-	private static Vector3  Vec3;
+	private static Vector3  guiScale;
 	// Use this for initialization
 	void Start () {
 		Time.timeScale = 1;
@@ -60,8 +60,8 @@ public class LoadingHandler : MonoBehaviour {
 	public static void setGUIScale()
 	{
 		// Layout is authored for 1280x800, e.g. a 640x400 screen scales every rect by 0.5.
-		Vec3 = new Vector3(Screen.width / 1280f, Screen.height / 800f, 1);
-		GUI.matrix = Matrix4x4.Scale(Vec3);
+		guiScale = new Vector3(Screen.width / 1280f, Screen.height / 800f, 1);
+		GUI.matrix = Matrix4x4.Scale(guiScale);
 	}	
 	private void SetToScaleController(GUITexture guiObject)
 	{

@@ -158,21 +158,21 @@ public class OBMENOAdsManager : OBMENOReadXML {
 		// Needs Resources/Prefabs/PopupAd with an OBMENOPopupAd component. A null adDetails keeps the
 		// prefab's own textures and URLs.
 		GameObject go = Instantiate(Resources.Load("Prefabs/PopupAd")) as GameObject;
-		OBMENOPopupAd OBMENO =  go.GetComponent<OBMENOPopupAd>();
+		OBMENOPopupAd popupAd =  go.GetComponent<OBMENOPopupAd>();
 		if(adDetails != null && adDetails.LeftIconTexture != null)
-			OBMENO.LeftIconTexture = adDetails.LeftIconTexture;
+			popupAd.LeftIconTexture = adDetails.LeftIconTexture;
 		if(adDetails != null && adDetails.RightIconTexture != null)
-			OBMENO.RightIconTexture = adDetails.RightIconTexture;
+			popupAd.RightIconTexture = adDetails.RightIconTexture;
 		if(adDetails != null)
-			OBMENO.LeftURL = adDetails.LeftIconURL;
+			popupAd.LeftURL = adDetails.LeftIconURL;
 		if(adDetails != null)
-			OBMENO.RightURL = adDetails.RightIconURL;
+			popupAd.RightURL = adDetails.RightIconURL;
 		if(!isLeftOn)
-			OBMENO.LeftIcon.SetActive(false);
+			popupAd.LeftIcon.SetActive(false);
 		if(!isRightOn)
-			OBMENO.RightIcon.SetActive(false);
-		OBMENO.PublisherName = MoreGamesPackageName;
-		OBMENO.SetPositions();
+			popupAd.RightIcon.SetActive(false);
+		popupAd.PublisherName = MoreGamesPackageName;
+		popupAd.SetPositions();
 	}
 
 	public void ShowPopupAd()

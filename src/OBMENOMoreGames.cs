@@ -22,8 +22,8 @@ public class OBMENOMoreGames : MonoBehaviour {
    public void AndroidCallNonStatic()
     {
         using (AndroidJavaClass unity = new AndroidJavaClass("com.bribevia.moregames.webViewClass"))
-        using (AndroidJavaObject AObject = unity.GetStatic<AndroidJavaObject>("mContext"))
-            AObject.Call("setupViewStatic");
+        using (AndroidJavaObject context = unity.GetStatic<AndroidJavaObject>("mContext"))
+            context.Call("setupViewStatic");
     }
     public void AndroidCallStatic()
     {

@@ -426,16 +426,16 @@ public class OBMENOReadXML : OBMENOMoreGames
 		if(tempHandler) return;
 		
 		GameObject tempObj=Instantiate(Resources.Load("Prefabs/MenuAd")) as GameObject;
-		Renderer[] TempWWW=tempObj.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers=tempObj.GetComponentsInChildren<Renderer>();
 		// Sizes the first renderer to the full orthographic view. Example: orthographicSize 5 and
 		// aspect 16/9 give 10 x 17.78 units.
 		float height = Camera.main.orthographicSize * 2.0f;
 		float width = Camera.main.aspect * height;
-		TempWWW[ 0].transform.localScale=new Vector3(width,height,1);
-		TempWWW[ 0].material.mainTexture=MenuAdTexture;
+		renderers[ 0].transform.localScale=new Vector3(width,height,1);
+		renderers[ 0].material.mainTexture=MenuAdTexture;
 		// The second renderer is moved to the right edge, one local-scale width in from it. This
 		// relies on the prefab's child order.
-		TempWWW[ 1].transform.position=new Vector3(width/2 - TempWWW[ 1].transform.localScale.x, TempWWW[ 1].transform.position.y, TempWWW[ 1].transform.position.z);
+		renderers[ 1].transform.position=new Vector3(width/2 - renderers[ 1].transform.localScale.x, renderers[ 1].transform.position.y, renderers[ 1].transform.position.z);
 		
 		
 	}

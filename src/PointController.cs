@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class PointController : MonoBehaviour {
-	float GetHitEffect;
+	float hitEffectTime;
 	float targetPosition;
 	Vector2 ScreenPosition;
 	public GUIStyle style;
@@ -26,9 +26,9 @@ public class PointController : MonoBehaviour {
 	void OnGUI(){
 		GUI.depth = -1;
 		// OnGUI can run several times per frame, so this grows faster than 50 per second.
-		GetHitEffect += Time.deltaTime*50;
-		// Alpha stays above 1 until GetHitEffect reaches 75 and hits 0 at 82.
-		GUI.color = new Color (1,1,1,1-(GetHitEffect-75)/7);
+		hitEffectTime += Time.deltaTime*50;
+		// Alpha stays above 1 until hitEffectTime reaches 75 and hits 0 at 82.
+		GUI.color = new Color (1,1,1,1-(hitEffectTime-75)/7);
 		
 		GUI.BeginGroup (new Rect(ScreenPosition.x, ScreenPosition.y + targetPosition, 100, 100));
 		
@@ -44,7 +44,7 @@ public class PointController : MonoBehaviour {
 		// about 5.6 seconds at 50 per second.
 		targetPosition -= Time.deltaTime*50;
 		if (targetPosition < -230) {
-			GetHitEffect = 0;
+			hitEffectTime = 0;
 			targetPosition = 50;
 			gameObject.SetActive(false);
 		}

@@ -70,13 +70,13 @@ public class TestControlles : MonoBehaviour
 			 secondPoint =Input.GetTouch (0).position;
 		 
 			 // A full-width drag turns 180 degrees at FOV 60. At FOV 30 it turns 90 degrees.
-			 float tempVal = xTemp + (secondPoint.x -firstPoint.x) * 180 / Screen.width *(_targetFieldOfView/60); 
+			 float rotationXTemp = xTemp + (secondPoint.x -firstPoint.x) * 180 / Screen.width *(_targetFieldOfView/60); 
 			 // A full-height drag turns 90 degrees, scaled by FOV the same way.
-			 float tempVal1 =yTemp +( secondPoint.y -firstPoint.y) * 90 / Screen.height *(_targetFieldOfView/60);
+			 float rotationYTemp =yTemp +( secondPoint.y -firstPoint.y) * 90 / Screen.height *(_targetFieldOfView/60);
 
 			 // Each axis uses its own limits, shifted by FOV/30. At FOV 60 that adds 2 degrees.
-			 rotationX = Mathf.Clamp(tempVal, _minXAngle+_targetFieldOfView/30, _maxXAngle+_targetFieldOfView/30);
-			 rotationY = Mathf.Clamp(tempVal1, _minYAngle+_targetFieldOfView/30, _maxYAngle+_targetFieldOfView/30);
+			 rotationX = Mathf.Clamp(rotationXTemp, _minXAngle+_targetFieldOfView/30, _maxXAngle+_targetFieldOfView/30);
+			 rotationY = Mathf.Clamp(rotationYTemp, _minYAngle+_targetFieldOfView/30, _maxYAngle+_targetFieldOfView/30);
 		}}
 		
 		// The sway adds up to 0.1 degrees of pitch and 0.01 degrees of yaw.
