@@ -53,8 +53,7 @@ public class CameraRotationController : MonoBehaviour {
 	void Start () {
 
 		GameManager._manager._state=GunStateProp.idle;
-		Vector3 foowardRot= new Vector3((-rotationY+extraXVal),(rotationX+extraYVal),0);
-		transform.localEulerAngles = foowardRot;
+		transform.localEulerAngles = new Vector3((-rotationY+extraXVal),(rotationX+extraYVal),0);
 		_startPos=transform.position;
 		_targetFieldOfView=60;
 
@@ -71,7 +70,7 @@ public class CameraRotationController : MonoBehaviour {
 		GameManager._manager._gunEndPos=_gunEndPos.gameObject;
 		GameManager._manager._gunEndPos2=_gunEndPos2.gameObject;
 		GameManager._manager._gun=_gun;
-		_pointerTexture.pixelInset=new Rect(0,0,Screen.width*1,Screen.height*1);
+		_pointerTexture.pixelInset=new Rect(0,0,Screen.width,Screen.height);
 
 		// StaticVariables._selectedGunNumber must be a valid index into _GunsPropertie.
 		scopeVal=GameManager._manager._GunsPropertie[StaticVariables._selectedGunNumber]._maxScopeVal;
@@ -237,9 +236,7 @@ public class CameraRotationController : MonoBehaviour {
 		if (GameManager._manager._state!=GunStateProp.shooting && GameManager._manager._state!=GunStateProp.reloading && !GameManager._manager.levelWin && !GameManager._manager.levelFail) {
 						// Pitch is the negated rotationY. Angles are applied only while aiming and
 						// before a win or fail.
-						Vector3 foowardRot =  new Vector3((-FinalRotWithLerp.y + extraXVal), (FinalRotWithLerp.x + extraYVal), 0);
-
-						transform.localEulerAngles = foowardRot;
+						transform.localEulerAngles = new Vector3((-FinalRotWithLerp.y + extraXVal), (FinalRotWithLerp.x + extraYVal), 0);
 				}
 		SetFieldOfView ();
 

@@ -164,8 +164,7 @@ public class EnemyScript :MonoBehaviour
     void SetIdleNumber()
     {
         Debug.Log("Called Idlenumber");
-            int n = UnityEngine.Random.Range(0, 10);
-        _animator.SetInteger("IdleNumber",n);
+        _animator.SetInteger("IdleNumber",UnityEngine.Random.Range(0, 10));
     }
     public void StopWalk()
     {
@@ -247,7 +246,7 @@ public class EnemyScript :MonoBehaviour
             return;
         AudioSource.PlayClipAtPoint(SoundManager._soundManager._characterFall, Vector3.zero);
         GameObject _obj = Instantiate(BloodEffect, _pos.position, Quaternion.identity) as GameObject;
-        _obj.transform.parent = _hitRigidBody.gameObject.transform;
+        _obj.transform.parent = _hitRigidBody.transform;
         Rigidbody[] rigidBodyArray = gameObject.GetComponentsInChildren<Rigidbody>();
         foreach (Rigidbody rigidBody in rigidBodyArray)
         {

@@ -13,7 +13,7 @@ public class GPlus : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				_instance = (GPlus)FindObjectOfType(typeof(GPlus));
+				_instance = FindObjectOfType<GPlus>();
 			}
 			return _instance;
 		}

@@ -226,9 +226,9 @@ public class GameManager : MonoBehaviour {
 		BloodBox = GameObject.Find("BloodBox");
 		CoinsEffect = GameObject.Find("coinEffect");
 		
-		BloodBox.gameObject.SetActive(false);
-		BloodEffect.gameObject.SetActive(false);
-		CoinsEffect.gameObject.SetActive(false);
+		BloodBox.SetActive(false);
+		BloodEffect.SetActive(false);
+		CoinsEffect.SetActive(false);
 		
 		_targetCnt = _levelManager.targetedCount;
 	}
@@ -237,7 +237,7 @@ public class GameManager : MonoBehaviour {
 	{
 			// Flips visibility and schedules itself again, so once started it blinks every 3
 			// seconds with no stop.
-			BloodEffect.gameObject.active = !BloodEffect.gameObject.active;
+			BloodEffect.active = !BloodEffect.active;
 			Invoke("ToogleBloodEffect",3.0f);
 	}
 	
@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour {
 
 		if(StaticVariables._playerHealth < 0.5f)
 		{
-			BloodBox.gameObject.SetActive(true);
+			BloodBox.SetActive(true);
 		}
 		
 		// Each tick takes 0.05, so full health lasts 20 ticks at 3 s apart. The tick after health
@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour {
 		if(isAIShooting && !isOnce)
 		{
 			InvokeRepeating("DecreaseHealth", 0, 3.0f);
-			BloodEffect.gameObject.SetActive(true);
+			BloodEffect.SetActive(true);
 			
 			isOnce = true;
 		}
@@ -353,8 +353,6 @@ public class GameManager : MonoBehaviour {
 				if(slideBarTouch && _state != GunStateProp.reloading)
 				{
 					_scopeValText.text = _scopeText;
-                    Vector2 sliderFingerPos = Camera.main.ScreenToViewportPoint(Input.mousePosition);
-
 					Rect _sliderRect = _sliderBar.pixelInset;
 					
                     StaticVariables._sliderValue = Mathf.Clamp(Input.mousePosition.y, sliderMinHeight, sliderMaxHeight);
@@ -395,8 +393,6 @@ public class GameManager : MonoBehaviour {
 					{
 						_scopeValText.text = _scopeText;
                         
-                        Vector2 sliderFingerPos = Camera.main.ScreenToViewportPoint(touch1.position);
-
                             Rect _sliderRect = _sliderBar.pixelInset;
 						
                             StaticVariables._sliderValue = Mathf.Clamp(touch1.position.y, sliderMinHeight, sliderMaxHeight);
@@ -432,7 +428,7 @@ public class GameManager : MonoBehaviour {
 	    RaycastHit hit;
 	    
 		// A ray that hits nothing returns early and uses no bullet.
-		if(Physics.Raycast(_cameraController._targetCamera.transform.position, _cameraController._targetCamera.transform.transform.forward, out hit, 10000))
+		if(Physics.Raycast(_cameraController._targetCamera.transform.position, _cameraController._targetCamera.transform.forward, out hit, 10000))
 		{
 			bool isHead = false;
 			
@@ -546,12 +542,12 @@ public class GameManager : MonoBehaviour {
 	
 	void CoinEffect()
 	{
-		CoinsEffect.gameObject.SetActive(true);
+		CoinsEffect.SetActive(true);
 	}
 	
 	void CollectBloodBoxEffect()
 	{
-		BloodBox.gameObject.SetActive(false);
+		BloodBox.SetActive(false);
 	}
 	
 	void Reload()
@@ -611,7 +607,7 @@ public class GameManager : MonoBehaviour {
 		{
 			// Skips entries whose enemy has been destroyed.
 			if(_enemy != null)
-			if(Vector3.Distance(_enemy. gameObject.transform.position, _pos) < _dis)
+			if(Vector3.Distance(_enemy.transform.position, _pos) < _dis)
 			{
 				_enemy.ShootPlayer();
 			}
@@ -640,7 +636,7 @@ public class GameManager : MonoBehaviour {
 		
 		_cameraController.fireEffect.SetActive(true);
 		
-		iTween.ScaleFrom(_cameraController.fireEffect.gameObject, iTween.Hash("x", 0.01f, "y", 0.01f, "time", 0.8f, "local", true));
+		iTween.ScaleFrom(_cameraController.fireEffect, iTween.Hash("x", 0.01f, "y", 0.01f, "time", 0.8f, "local", true));
 		
 		Invoke("OffEffect",2);
 	}

@@ -13,7 +13,7 @@ public class OBMENOInApps : MonoBehaviour
                 if (_instance == null)
                 {
 
-                    _instance = (OBMENOInApps)GameObject.FindObjectOfType(typeof(OBMENOInApps));
+                    _instance = GameObject.FindObjectOfType<OBMENOInApps>();
                 }
 
                 return _instance;

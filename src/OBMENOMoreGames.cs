@@ -37,8 +37,7 @@ public class OBMENOMoreGames : MonoBehaviour {
 	public void ShowMoreGames()
 	{
 		// Opens a Play Store search for every app under the ads manager's PublisherName.
-		string surl = "market://search?q=pub:{0}";
-		string url = string.Format(surl,OBMENOAdsManager.Instance.PublisherName);
+		string url = string.Format("market://search?q=pub:{0}",OBMENOAdsManager.Instance.PublisherName);
 		Application.OpenURL(url);
 	}
 

@@ -191,8 +191,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		// AdDelay is optional; without it AdIDs.AdDelayTime keeps its current value.
 		if(xmlDoc.SelectNodes("gameconfigs/AdDelay").Count>0)
 		{
-		string msString= xmlDoc.SelectNodes("gameconfigs/AdDelay")[0].Attributes.GetNamedItem("seconds").Value;
-			AdIDs.AdDelayTime=int.Parse(msString);
+			AdIDs.AdDelayTime=int.Parse(xmlDoc.SelectNodes("gameconfigs/AdDelay")[0].Attributes.GetNamedItem("seconds").Value);
 		}
 
 		// Example: AdDelayTime 60 gives requestAt 45 and adshowenAt -60. Both are recomputed below
@@ -607,8 +606,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 	public static void  GetAdDetails()
 	{
 		XmlDocument profileData=new XmlDocument();
-		string tempTextAsset = ((TextAsset)Resources.Load("EditorDetails")).text;
-		profileData.LoadXml (tempTextAsset);
+		profileData.LoadXml (((TextAsset)Resources.Load("EditorDetails")).text);
 		
 		AdIDs.Admob_ID = profileData.SelectNodes("adsetup/AdmobID")[0].InnerText;
 		

@@ -45,9 +45,9 @@ public class RandomizeCharacter : MonoBehaviour
 		// cap2Obj and coatObj are assumed set whenever cap1Obj is.
 		if(cap1Obj != null)
 		{
-			cap1Obj.gameObject.SetActive(cap1);
-			cap2Obj.gameObject.SetActive(false);
-			coatObj.gameObject.SetActive(coat);
+			cap1Obj.SetActive(cap1);
+			cap2Obj.SetActive(false);
+			coatObj.SetActive(coat);
 		}
 
 		if(nogun)
@@ -66,7 +66,6 @@ public class RandomizeCharacter : MonoBehaviour
 
 	void SetIdleNumber()
 	{
-		int rand = Random.Range(0,10);
-		GetComponent<Animator>().SetInteger("IdleNumber",rand);
+		GetComponent<Animator>().SetInteger("IdleNumber",Random.Range(0,10));
 	}
 }

@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour
 
 		for(int i =0 ; i < _destroytarget.Length ; i ++ )
 		{
-			Destroy (_destroytarget[i].gameObject);
+			Destroy (_destroytarget[i]);
 		}
 	}
 
