@@ -33,12 +33,12 @@ public class LoadingGame : MonoBehaviour {
 	}
 	IEnumerator SetText(string _text)
 	{
-		string temp = string.Empty;
+		string tempText = string.Empty;
 		
 				for(int i = 0; i < _text.Length; i ++)
 		{
-			temp = temp.Insert(i,_text[i].ToString());
-			_loadingText.text = temp;
+			tempText = tempText.Insert(i,_text[i].ToString());
+			_loadingText.text = tempText;
 			yield return new WaitForSeconds(0.2f);
 		}
 		// Restarts the caption from empty, so the dots keep cycling for the scene's lifetime.

@@ -370,10 +370,10 @@ public class OBMENOReadXML : OBMENOMoreGames
             // mpadlinkto becomes the tap target.
             if (xmlDoc.SelectNodes("gameconfigs/g" + AdIDs.Xml_ID)[0].Attributes.GetNamedItem("mpad")!=null)
             {
-                string tempdata = xmlDoc.SelectNodes("gameconfigs/g" + AdIDs.Xml_ID)[0].Attributes.GetNamedItem("mpad").Value;
-                if (tempdata != null && tempdata.Length>2)
+                string mpadURLSpecific = xmlDoc.SelectNodes("gameconfigs/g" + AdIDs.Xml_ID)[0].Attributes.GetNamedItem("mpad").Value;
+                if (mpadURLSpecific != null && mpadURLSpecific.Length>2)
                 {
-                    MenuAdImageURL = tempdata;
+                    MenuAdImageURL = mpadURLSpecific;
                     mpadLinkToNew = xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("mpadlinkto").Value;
                 }
                 
@@ -382,11 +382,11 @@ public class OBMENOReadXML : OBMENOMoreGames
 		catch(Exception ee) { Debug.Log("BalutmU5 error no mpad specific to game found in xml.." + ee.Message);}
 
 
-		WWW TempWWW=new WWW (MenuAdImageURL);
-		yield return TempWWW;
-		if(TempWWW.error==null)
+		WWW www=new WWW (MenuAdImageURL);
+		yield return www;
+		if(www.error==null)
 		{
-			MenuAdTexture = TempWWW.texture;
+			MenuAdTexture = www.texture;
 			isMenuAdShown = true;
 			createObj();
 		}
