@@ -615,12 +615,19 @@ public class GameManager : MonoBehaviour {
 
 	}
 	
+	/// <summary>
+	/// The current theme's level number: _levelNumber, _levelNumber1 or _levelNumber2.
+	/// </summary>
+	static int CurrentLevelNumber()
+	{
+		return StaticVariables.ThemeName == "Theme1" ? StaticVariables._levelNumber : StaticVariables.ThemeName == "Theme2" ? StaticVariables._levelNumber1 : StaticVariables._levelNumber2;
+	}
+
 	public void SetBulletCamera()
 	{
 		// The camera choice reads the current theme's level number. Levels up to 8 use camera 0,
 		// later ones camera 1.
-		int level = StaticVariables.ThemeName == "Theme1" ? StaticVariables._levelNumber : StaticVariables.ThemeName == "Theme2" ? StaticVariables._levelNumber1 : StaticVariables._levelNumber2;
-		if(level <= 8)
+		if(CurrentLevelNumber() <= 8)
 		{
 			selectedCam = 0;
 		}
@@ -855,7 +862,7 @@ public class GameManager : MonoBehaviour {
     void CheckRate()
     {
 		// Theme2 checks _levelNumber1 here, Theme3 _levelNumber2.
-		int level = StaticVariables.ThemeName == "Theme2" ? StaticVariables._levelNumber1 : StaticVariables._levelNumber2;
+		int level = CurrentLevelNumber();
 		if(StaticVariables.ThemeName == "Theme1")
         {
 			if(StaticVariables._levelNumber == 2)
