@@ -284,7 +284,7 @@ namespace UnityEngine
 				return;
 			if (obj is GameObject go)
 			{
-					foreach (Transform child in go.transform.children.ToList())
+				foreach (Transform child in go.transform.children.ToList())
 					DestroyNow(child.gameObject);
 				go.transform.Attach(null);
 				go.components.ToList().ForEach(DestroyNow);
